@@ -1,0 +1,15 @@
+using System;
+
+namespace RPGHelper.Game.DTO
+{
+    /// <summary>
+    /// A condition on a card
+    /// </summary>
+    public class Condition
+    {
+        /// <summary>
+        /// The name
+        /// </summary>
+        public String Name { get; set; }
+    }
+}
