@@ -149,6 +149,15 @@ namespace RPGHelperClient
         }
 
         /// <summary>
+        /// The action the user has chosen, Guid.Empty for none
+        /// </summary>
+        public Guid CurrentAction
+        {
+            get { return currentAction; }
+            set { this.currentAction = value; OnPropertyChanged(); this.UpdateActor(); }
+        }
+
+        /// <summary>
         /// Current users action inputs
         /// </summary>
         public List<Input> CurrentActionInputs
