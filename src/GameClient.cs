@@ -16,7 +16,7 @@ namespace RPGHelperClient
     public class GameClient : INotifyPropertyChanged, IGameListner
     {
         private Game game;
-        private List<PlayerCardClient> clients = new List<PlayerCardClient>();
+        private Dictionary<Guid, PlayerCardClient> clients = new Dictionary<Guid, PlayerCardClient>();
         public GameClient()
         {
             this.game = new Game();
@@ -69,10 +69,15 @@ namespace RPGHelperClient
         /// <returns></returns>
         public PlayerCardClient GetPlayerCard(string name)
         {
-            // Every call makes a new wrapper, even for a name already asked for. Each one joins
-            // the list below and is refreshed on each GameUpdate.
-            PlayerCardClient result = new PlayerCardClient(this.game.GetPlayerCard(name), this.game.GetPlayerService());
-            this.clients.Add(result);
+            // One wrapper per actor: a name already asked for gets the card handed out before, so
+            // each GameUpdate refreshes each actor's card once.
+            Guid id = this.game.GetPlayerCard(name);
+            PlayerCardClient result;
+            if (!this.clients.TryGetValue(id, out result))
+            {
+                result = new PlayerCardClient(id, this.game.GetPlayerService());
+                this.clients.Add(id, result);
+            }
             return result;
         }
 
@@ -146,7 +151,7 @@ namespace RPGHelperClient
         public void GameUpdate()
         {
             this.UpdateGame();
-            foreach (PlayerCardClient p in this.clients)
+            foreach (PlayerCardClient p in this.clients.Values)
             {
                 // Actor data is refreshed before stats, matching the order used by the card
                 // constructor.

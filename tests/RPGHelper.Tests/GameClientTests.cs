@@ -230,6 +230,7 @@ namespace RPGHelper.Tests
         {
             PlayerCardClient card = this.NewCard("Ann");
             PlayerCardClient other = this.game.GetPlayerCard("Ann");
+            Assert.Same(card, other);
             String folder = Directory.CreateTempSubdirectory().FullName;
             this.game.SaveGame(folder);
             List<String> changed = new List<String>();
