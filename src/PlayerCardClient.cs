@@ -183,7 +183,7 @@ namespace RPGHelperClient
             get { return possibleSkills; }
             set { this.possibleSkills = value; OnPropertyChanged(); }
         }
-        private PlayerService pc;
+        private PlayerService playerService;
 
         /// <summary>
         /// Bindable, Property Changed Event
@@ -194,13 +194,13 @@ namespace RPGHelperClient
         /// Constructor to create wrapper, takes the service and it's id
         /// </summary>
         /// <param name="id"></param>
-        /// <param name="game"></param>
-        public PlayerCardClient(Guid id, PlayerService game)
+        /// <param name="playerService"></param>
+        public PlayerCardClient(Guid id, PlayerService playerService)
         {
             // The id and service must be set before the refresh calls, because both calls read
             // them.
             this.id = id;
-            this.pc = game;
+            this.playerService = playerService;
             this.UpdateActor();
             this.UpdateActorStats();
         }
@@ -212,22 +212,22 @@ namespace RPGHelperClient
         {
             // ToDictionary throws ArgumentException if the service returns the same action id
             // twice.
-            this.Actions = this.pc.GetActions(this.id).ToDictionary(x => x.Item1, x => x.Item2);
+            this.Actions = this.playerService.GetActions(this.id).ToDictionary(x => x.Item1, x => x.Item2);
             if (!this.currentAction.Equals(Guid.Empty))
             {
-                this.CurrentActionInputs = this.pc.GetActionInputs(this.id, this.currentAction);
+                this.CurrentActionInputs = this.playerService.GetActionInputs(this.id, this.currentAction);
             }
-            this.PossibleActions = this.pc.GetPossibleActions(this.id);
-            this.PossibleSkills = this.pc.GetPossibleSkills(this.id);
-            this.Weapons = new ObservableCollection<Weapon>(this.pc.GetWeapons(this.id));
-            this.PossibleWeapons = new ObservableCollection<string>(this.pc.GetPossibleWeapons(this.id));
-            this.Armour = new ObservableCollection<ArmourPieace>(this.pc.GetArmour(this.id));
-            this.PossibleArmour = new ObservableCollection<string>(this.pc.GetPossibleArmour(this.id));
-            this.Conditions = new ObservableCollection<Condition>(this.pc.GetConditions(this.id));
-            this.PossibleConditions = new ObservableCollection<string>(this.pc.GetPossibleConditions(this.id));
+            this.PossibleActions = this.playerService.GetPossibleActions(this.id);
+            this.PossibleSkills = this.playerService.GetPossibleSkills(this.id);
+            this.Weapons = new ObservableCollection<Weapon>(this.playerService.GetWeapons(this.id));
+            this.PossibleWeapons = new ObservableCollection<string>(this.playerService.GetPossibleWeapons(this.id));
+            this.Armour = new ObservableCollection<ArmourPieace>(this.playerService.GetArmour(this.id));
+            this.PossibleArmour = new ObservableCollection<string>(this.playerService.GetPossibleArmour(this.id));
+            this.Conditions = new ObservableCollection<Condition>(this.playerService.GetConditions(this.id));
+            this.PossibleConditions = new ObservableCollection<string>(this.playerService.GetPossibleConditions(this.id));
             // TurnRequestString has no setter, so its change is raised by hand after the flag is
             // stored.
-            this.turnStarted = this.pc.TurnStarted(id);
+            this.turnStarted = this.playerService.TurnStarted(id);
             OnPropertyChanged("TurnRequestString");
         }
 
@@ -246,7 +246,7 @@ namespace RPGHelperClient
         /// </summary>
         public void UpdateActorStats()
         {
-            this.Stats = new ObservableCollection<Stat>(this.pc.GetStats(this.id));
+            this.Stats = new ObservableCollection<Stat>(this.playerService.GetStats(this.id));
         }
 
         protected void OnPropertyChanged([CallerMemberName] string name = null)
@@ -266,7 +266,7 @@ namespace RPGHelperClient
             Stat stat = statObject as Stat;
             if (stat != null)
             {
-                this.pc.SetOriginalStat(this.id, newValue, stat.ID);
+                this.playerService.SetOriginalStat(this.id, newValue, stat.ID);
             }
             UpdateActorStats();
         }
@@ -281,7 +281,7 @@ namespace RPGHelperClient
             Stat stat = statObject as Stat;
             if (stat != null)
             {
-                this.pc.SetAdvanceStat(this.id, newValue, stat.ID);
+                this.playerService.SetAdvanceStat(this.id, newValue, stat.ID);
             }
             UpdateActorStats();
         }
@@ -297,7 +297,7 @@ namespace RPGHelperClient
             {
                 // The new value comes from the passed object, which may be an older snapshot. An
                 // Advance of 3 sends 4. The reload below replaces that snapshot.
-                this.pc.SetAdvanceStat(this.id, stat.Advance + 1, stat.ID);
+                this.playerService.SetAdvanceStat(this.id, stat.Advance + 1, stat.ID);
             }
             UpdateActorStats();
         }
@@ -312,7 +312,7 @@ namespace RPGHelperClient
             if (stat != null)
             {
                 // No lower limit is applied here; an Advance of 0 sends -1 to the service.
-                this.pc.SetAdvanceStat(this.id, stat.Advance - 1, stat.ID);
+                this.playerService.SetAdvanceStat(this.id, stat.Advance - 1, stat.ID);
             }
             UpdateActorStats();
         }
@@ -329,7 +329,7 @@ namespace RPGHelperClient
             {
                 // The raw string goes to the service unparsed; this class does not check or parse
                 // it.
-                this.pc.SetAdvanceStatSpecial(this.id, newValue, stat.ID);
+                this.playerService.SetAdvanceStatSpecial(this.id, newValue, stat.ID);
             }
             UpdateActorStats();
         }
@@ -343,7 +343,7 @@ namespace RPGHelperClient
             // Expects text such as "a,b". The part before the first comma is the first argument,
             // the part up to any second comma is the second, and anything after that is dropped.
             // Text with no comma throws IndexOutOfRangeException before the service is called.
-            this.pc.AddSkill(this.id, newValue.Split(',')[0], newValue.Split(',')[1]);
+            this.playerService.AddSkill(this.id, newValue.Split(',')[0], newValue.Split(',')[1]);
             // A new skill is a stat, so only the stats are reloaded.
             this.UpdateActorStats();
         }
@@ -355,7 +355,7 @@ namespace RPGHelperClient
         /// <param name="actionDescription"></param>
         public void AddAction(String actionName, String actionDescription)
         {
-            this.pc.AddAction(this.id, actionName, actionDescription);
+            this.playerService.AddAction(this.id, actionName, actionDescription);
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace RPGHelperClient
         /// <param name="wepName"></param>
         public void AddWeapon(String wepName)
         {
-            this.pc.AddWeapon(this.id, wepName);
+            this.playerService.AddWeapon(this.id, wepName);
             // Reloads the whole card, so both the weapon list and the list of weapons still
             // available to add are updated.
             this.UpdateActor();
@@ -376,7 +376,7 @@ namespace RPGHelperClient
         /// <param name="wepName"></param>
         public void RemoveWeapon(String wepName)
         {
-            this.pc.RemoveWeapon(this.id, wepName);
+            this.playerService.RemoveWeapon(this.id, wepName);
             this.UpdateActor();
         }
 
@@ -386,7 +386,7 @@ namespace RPGHelperClient
         /// <param name="name"></param>
         public void AddCondition(String name)
         {
-            this.pc.AddCondition(this.id, name);
+            this.playerService.AddCondition(this.id, name);
             this.UpdateActor();
         }
 
@@ -396,7 +396,7 @@ namespace RPGHelperClient
         /// <param name="name"></param>
         public void AddArmour(String name)
         {
-            this.pc.AddArmour(this.id, name);
+            this.playerService.AddArmour(this.id, name);
             this.UpdateActor();
         }
 
@@ -406,7 +406,7 @@ namespace RPGHelperClient
         /// <param name="name"></param>
         public void RemoveArmour(String name)
         {
-            this.pc.RemoveArmour(this.id, name);
+            this.playerService.RemoveArmour(this.id, name);
             // The same full reload is used for armour and conditions, so both the held list and
             // the available list stay in step.
             this.UpdateActor();
@@ -417,7 +417,7 @@ namespace RPGHelperClient
         /// </summary>
         public void StartGo()
         {
-            this.pc.StartTurn(id);
+            this.playerService.StartTurn(id);
         }
 
         /// <summary>
@@ -425,7 +425,7 @@ namespace RPGHelperClient
         /// </summary>
         public void EndGo()
         {
-            this.pc.EndTurn(id);
+            this.playerService.EndTurn(id);
         }
 
     }
